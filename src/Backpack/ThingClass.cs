@@ -1,0 +1,11 @@
+namespace Backpack
+{
+	public enum ThingClass
+	{
+		Trash,
+		Food,
+		Weapon,
+		Fuel,
+		Ammo
+	}
+}
