@@ -62,6 +62,8 @@ namespace Questbox.Installers
             Container.BindInterfacesAndSelfTo<InteractManager>().AsSingle();
             Container.BindInterfacesAndSelfTo<InputHelper>().AsSingle();
             Container.BindInterfacesAndSelfTo<InputController>().AsSingle();
+            Container.Bind<Backpack.StackContainer>().AsSingle();
+            Container.Bind<Acme.Advertise.PaidAdvertise>().AsSingle();
         }
 
         private void InstallViews()

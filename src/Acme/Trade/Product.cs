@@ -1,0 +1,4 @@
+namespace Acme.Trade
+{
+    public class Product { }
+}

@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace Questbox.Helpers
+{
+    public class ActionList
+    {
+        public static readonly ActionList Instance = new ActionList();
+
+        public List<string> _listTrueAction = new List<string>();
+        public string _numberlevel;
+    }
+}

@@ -1,0 +1,4 @@
+namespace Questbox.Signals
+{
+    public interface IQuestSignal { }
+}
