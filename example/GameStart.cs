@@ -202,12 +202,13 @@ namespace Example
             {
                 if (window.gameObject.activeSelf) Print(window.gameObject, "");
             }
-            var room = _rooms.CurrentRoom;
-            if (room == null || !room.gameObject.activeInHierarchy) return;
-            Console.WriteLine(room.gameObject.name + ", background " + _rooms.GetComponentInChildren<UISprite>().spriteName);
-            foreach (var trigger in room.GetComponentsInChildren<LockTrigger>())
+            foreach (var room in Scene.Components<RoomScene>().Where(room => room.gameObject.activeInHierarchy))
             {
-                Console.WriteLine($"  {trigger.gameObject.name}: {Get(trigger, "_dialog")}, {(trigger.IsOpen ? "open" : "shut")} (clue {Get(trigger, "_password")})");
+                Console.WriteLine(room.gameObject.name + ", background " + _rooms.GetComponentInChildren<UISprite>().spriteName);
+                foreach (var trigger in room.GetComponentsInChildren<LockTrigger>())
+                {
+                    Console.WriteLine($"  {trigger.gameObject.name}: {Get(trigger, "_dialog")}, {(trigger.IsOpen ? "open" : "shut")} (clue {Get(trigger, "_password")})");
+                }
             }
         }
 
@@ -215,8 +216,10 @@ namespace Example
         {
             var label = go.GetComponent<UILabel>();
             var sprite = go.GetComponent<UISprite>();
+            var value = go.GetComponent<IValue>();
+            var cell = go.GetComponent<ButtonBarleyBreak>();
             var position = go.transform.localPosition;
-            Console.WriteLine(indent + go.name + (label != null ? $" \"{label.text}\"" : "")
+            Console.WriteLine(indent + go.name + (label != null ? $" \"{label.text}\"" : "") + (value != null ? $" {value.Value:0.##}" : "") + (cell != null ? $" #{cell.GetNumber()}" : "")
                 + (sprite != null ? $" [{sprite.spriteName} {sprite.width}x{sprite.height}]" : "")
                 + (position.x != 0 || position.y != 0 ? $" at {position.x},{position.y}" : ""));
             foreach (Transform child in go.transform)
