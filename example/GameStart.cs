@@ -192,7 +192,7 @@ namespace Example
             if (words[0] == "show") Show();
             else if (target == null) Console.WriteLine("commands: click NAME, drag NAME X, show, quit; NAME an active object");
             else if (words[0] == "click") target.SendMessage("OnClick");
-            else if (words[0] == "drag") target.GetComponent<IOnDragging>().OnDragging(new Vector2(float.Parse(words[2]), 0));
+            else if (words[0] == "drag") target.GetComponent<IOnDragging>()?.OnDragging(new Vector2(float.Parse(words[2]), 0));
             Scene.Frame();
         }
 

@@ -12,22 +12,16 @@ namespace Common
             public float Volume;
         }
 
-        private AudioSource _source;
-
         public float Volume
         {
-            get => _source.volume;
-            set => _source.volume = value;
+            get => GetComponent<AudioSource>().volume;
+            set => GetComponent<AudioSource>().volume = value;
         }
 
         [Inject]
-        public void InjectDependencies(Settings settings)
-        {
-            _source = GetComponent<AudioSource>();
-            Volume = settings.Volume;
-        }
+        public void InjectDependencies(Settings settings) => Volume = settings.Volume;
 
-        public void Play(AudioClip clip) => _source.PlayOneShot(clip, Volume);
+        public void Play(AudioClip clip) => GetComponent<AudioSource>().PlayOneShot(clip, Volume);
     }
 
     public class MusicPlayer : MonoBehaviour
@@ -39,22 +33,20 @@ namespace Common
             public float Volume;
         }
 
-        private AudioSource _source;
-
         public float Volume
         {
-            get => _source.volume;
-            set => _source.volume = value;
+            get => GetComponent<AudioSource>().volume;
+            set => GetComponent<AudioSource>().volume = value;
         }
 
         [Inject]
         public void InjectDependencies(Settings settings)
         {
-            _source = GetComponent<AudioSource>();
-            _source.clip = settings.Music;
-            _source.loop = true;
-            Volume = settings.Volume;
-            _source.Play();
+            var source = GetComponent<AudioSource>();
+            source.clip = settings.Music;
+            source.loop = true;
+            source.volume = settings.Volume;
+            source.Play();
         }
     }
 }
