@@ -25,7 +25,7 @@ namespace Example
     /// </summary>
     public static class GameStart
     {
-        public const string BarleyBreakStart = "0,1,2,3,4,5,8,6,7";
+        private const string BarleyBreakStart = "0,1,2,3,4,5,8,6,7";
         private static readonly UIAtlas Atlas = new UIAtlas { sprites = { ["key"] = new Vector2(240, 160) } };
         private static readonly Dictionary<string, int> Counts = new Dictionary<string, int>
         {
@@ -40,7 +40,7 @@ namespace Example
             for (string line; (line = Console.ReadLine()) != null && line != "quit";) Command(line);
         }
 
-        public static string Password(Dialogs dialog) => dialog == Dialogs.CompassLock ? "0246"
+        private static string Password(Dialogs dialog) => dialog == Dialogs.CompassLock ? "0246"
             : dialog == Dialogs.BarleyBreakLock ? "123456780"
             : dialog <= Dialogs.CodelockOther || dialog == Dialogs.CurbstoneLock ? "1234" : "3102";
 
@@ -176,7 +176,7 @@ namespace Example
             return type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
         }
 
-        public static object Get(object target, string name) => Field(target, name).GetValue(target);
+        private static object Get(object target, string name) => Field(target, name).GetValue(target);
 
         private static void Set(object target, string name, object value) => Field(target, name).SetValue(target, value);
 
