@@ -46,11 +46,9 @@ namespace Questbox.Ui
             return _cells[clickCell].GetNumber();
         }
 
-        /// <summary>
-        /// The background click set in Listen is not removed here.
-        /// </summary>
         public override void Unlisten()
         {
+            _background.UnlistenClick();
             foreach (var cell in _cells)
             {
                 cell.Unlisten();
