@@ -20,7 +20,7 @@ namespace Questbox.Ui
         /// locations maps each slot index to a cell index; it needs at least as many entries as
         /// there are cells, and each value must be a valid cell index.
         /// </summary>
-        public void SetPositonCells(int[] locations)
+        public void SetPositionCells(int[] locations)
         {
             for (int i = 0; i < _cells.Length; i++)
             {
@@ -29,7 +29,7 @@ namespace Questbox.Ui
         }
 
         /// <summary>
-        /// Each cell reports its own array index to onCells, and getNumberFromCell turns that index
+        /// Each cell reports its own array index to onCells, and GetNumberFromCell turns that index
         /// into the cell's number.
         /// </summary>
         public void Listen(Action<int> onCells, Action onBack)
@@ -41,7 +41,7 @@ namespace Questbox.Ui
             _background.ListenClick(onBack);
         }
 
-        public int getNumberFromCell(int clickCell)
+        public int GetNumberFromCell(int clickCell)
         {
             return _cells[clickCell].GetNumber();
         }

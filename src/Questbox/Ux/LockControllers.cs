@@ -129,7 +129,7 @@ namespace Questbox.Ux
         protected override void LockInitialization(string initialization)
         {
             _locations = initialization.Split(',').Select(int.Parse).ToArray();
-            View.SetPositonCells(_locations);
+            View.SetPositionCells(_locations);
         }
 
         /// <summary>
@@ -139,12 +139,12 @@ namespace Questbox.Ux
         {
             int side = (int)Math.Sqrt(_locations.Length);
             int slot = Array.IndexOf(_locations, cell);
-            int empty = Array.FindIndex(_locations, c => View.getNumberFromCell(c) == 0);
+            int empty = Array.FindIndex(_locations, c => View.GetNumberFromCell(c) == 0);
             if (Math.Abs(slot / side - empty / side) + Math.Abs(slot % side - empty % side) != 1) return;
             (_locations[slot], _locations[empty]) = (_locations[empty], _locations[slot]);
-            View.SetPositonCells(_locations);
+            View.SetPositionCells(_locations);
             View.PlayPaperSound();
-            if (string.Concat(_locations.Select(View.getNumberFromCell)) != Password) return;
+            if (string.Concat(_locations.Select(View.GetNumberFromCell)) != Password) return;
             View.PlayWinSound();
             Solve();
         }
