@@ -6,7 +6,7 @@ namespace Questbox.Helpers
     {
         public static readonly ActionList Instance = new ActionList();
 
-        public List<string> _listTrueAction = new List<string>();
-        public string _numberlevel;
+        public List<string> TrueActions = new List<string>();
+        public string LevelNumber;
     }
 }

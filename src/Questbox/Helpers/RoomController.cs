@@ -52,7 +52,7 @@ namespace Questbox.Helpers
 
         private int _currentRoomIndex;
         private double _levelTime;
-        private DateTime localTime;
+        private DateTime _localTime;
 
         [Inject]
         public void InjectDependencies(Transitions transitions, RoomFactory factory,
@@ -104,19 +104,19 @@ namespace Questbox.Helpers
                 _advertiseController.Preload(AdvertiseKind.Fullscreen);
             }
 
-            ActionList.Instance._listTrueAction.Clear();
-            ActionList.Instance._listTrueAction.Add("000");
+            ActionList.Instance.TrueActions.Clear();
+            ActionList.Instance.TrueActions.Add("000");
 
             // The level number is 1-based and zero-padded to three digits, so index 6 gives "007".
-            ActionList.Instance._numberlevel = (index + 1).ToString("d3");
+            ActionList.Instance.LevelNumber = (index + 1).ToString("d3");
 
-            localTime = DateTime.Now;
-            D.Log("time " + localTime);
+            _localTime = DateTime.Now;
+            D.Log("time " + _localTime);
 
             // Builds the start event payload by hand, for index 6: {"Level_number":"007"}.
-            string WinlevelID = string.Concat("{\"Level_number\":\"", (index + 1).ToString("d3"), "\"}");
+            string payload = string.Concat("{\"Level_number\":\"", (index + 1).ToString("d3"), "\"}");
 
-            AppMetrica.SendEventJson(AppMetrica.AppMetricaEvents.StartLevel, WinlevelID);
+            AppMetrica.SendEventJson(AppMetrica.AppMetricaEvents.StartLevel, payload);
             D.Log("GAME.level.start -- { \"" + (index + 1).ToString("d3") + "\"}");
             DestroyCurrentLevel();
 
@@ -174,16 +174,16 @@ namespace Questbox.Helpers
 
             // Elapsed seconds since LoadLevel, rounded; Abs makes the order of the subtraction
             // irrelevant.
-            _levelTime = Math.Round(Math.Abs(localTime.Subtract(DateTime.Now).TotalSeconds));
+            _levelTime = Math.Round(Math.Abs(_localTime.Subtract(DateTime.Now).TotalSeconds));
             // Rounds down to a 10-second bucket, so 47 seconds reports 40 and 9 seconds reports 0.
             int t = Mathf.FloorToInt((float)_levelTime / 10) * 10;
             D.Log("time " + t);
 
             // Payload nests the bucket under the level number, for index 6 and 47 s:
             // {"Level_number":{"007":"40"}}.
-            string WinlevelID = "{\"Level_number\":{\"" + (_currentRoomIndex + 1).ToString("d3") + "\":\"" + t.ToString() + "\"}}";
+            string payload = "{\"Level_number\":{\"" + (_currentRoomIndex + 1).ToString("d3") + "\":\"" + t.ToString() + "\"}}";
 
-            AppMetrica.SendEventJson(AppMetrica.AppMetricaEvents.CompleteLevel, WinlevelID);
+            AppMetrica.SendEventJson(AppMetrica.AppMetricaEvents.CompleteLevel, payload);
             D.Log("GAME.level.complete -- { \"" + _currentRoomIndex + "\"}");
 
             // Indexes 0 to 28 move on to the next room; finishing index 29 returns to the menu
