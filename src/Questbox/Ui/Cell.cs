@@ -94,7 +94,7 @@ namespace Questbox.Ui
                     SetComponentsActive(true);
 
                     _icon.spriteName = _cell.Thing.Icon;
-                    _icon.color = new Color(1f, 1f, 1f, 1f);
+                    _icon.color = Color.white;
 
                     _icon.MakePixelPerfect();
                     ResizeIcon();
